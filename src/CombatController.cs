@@ -59,13 +59,12 @@ public class CombatController
             triggerPoint.transform.rotation = spawnPoints[randomIndex].rotation;
 
             TriggerPointBehaviour triggerBehaviour = triggerPoint.GetComponent<TriggerPointBehaviour>();
+            triggerBehaviour.color = attackColor;
             // Initialize must run before the observers are added, because it creates the
             // TriggerPointController they attach to.
             triggerBehaviour.Initialize();
             triggerBehaviour.AddRemovalObserver(RemoveTrigger);
             triggerBehaviour.AddCircleClickedObserver(TriggerClicked);
-
-            triggerBehaviour.color = attackColor;
 
             // The timer is reset here rather than in the waiting branch, so time left over past
             // attackDelay is dropped.

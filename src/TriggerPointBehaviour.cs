@@ -8,8 +8,6 @@ public class TriggerPointBehaviour : MonoBehaviour
 {
     /// <summary>
     /// Read when Initialize runs, so the colour must be set before Initialize to take effect.
-    /// CombatController sets it after Initialize, so its attack colour is not applied to the
-    /// sprites.
     /// </summary>
     public Color color;
 
