@@ -52,7 +52,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity
+        internal static Quaternion identity
         {
             get { return new Quaternion(0, 0, 0, 1); }
         }
@@ -94,10 +94,10 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
+        private readonly float r;
+        private readonly float g;
+        private readonly float b;
+        private readonly float a;
 
         public Color(float r, float g, float b, float a = 1)
         {

@@ -209,7 +209,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
 
         public Vector3 position
         {
