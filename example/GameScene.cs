@@ -16,7 +16,6 @@ public class GameScene
     /// </summary>
     public const float ArrowReach = 4;
 
-    public readonly CombatManager combatManager;
     public readonly TempGame game;
     public float time;
 
@@ -33,7 +32,7 @@ public class GameScene
         }
 
         Transform[] spawnPoints = { SpawnPoint(-4, 2, 0), SpawnPoint(4, 2, 90), SpawnPoint(0, -3, 45) };
-        combatManager = new GameObject("CombatManager").AddComponent<CombatManager>();
+        CombatManager combatManager = new GameObject("CombatManager").AddComponent<CombatManager>();
         combatManager.Construct(null, TriggerPointPrefab(), spawnPoints, 2, new Color(1, 0, 0),
                                 new Color(0, 0, 1), 20, service);
 
