@@ -25,6 +25,7 @@ public class TriggerPointController
 
     private bool areArrowsPassingThough;
     private float arrowBoundry;
+    private bool circleClicked;
 
     public virtual void Initialize(TriggerPointControllerInfo info)
     {
@@ -87,10 +88,17 @@ public class TriggerPointController
 
     /// <summary>
     /// Percent is relative to the maximum scale, so a full-size circle gives 1. A circle not
-    /// overlapped by the arrows gives circleStartSize divided by circleMaxScale.
+    /// overlapped by the arrows gives circleStartSize divided by circleMaxScale. Only the first click
+    /// on a circle counts.
     /// </summary>
     public virtual void OnCircleClicked()
     {
+        if (circleClicked)
+        {
+            return;
+        }
+        circleClicked = true;
+
         float clickedPercent = circle.transform.localScale.x / circleMaxScale;
         NotifyCircleClickedObservers(clickedPercent);
     }

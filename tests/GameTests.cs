@@ -152,18 +152,18 @@ public class GameTests
     }
 
     [Fact]
-    public void AClickOutsideAnOverlapHurtsByTheStartSizeAndTheLastHitWins()
+    public void AClickOutsideAnOverlapHurtsByTheStartSizeOnceAndTheLastHitWins()
     {
         GameScene scene = new GameScene();
         scene.Tap();
         scene.Wait(GameScene.FrameTime);
         scene.Click();
+        scene.Click();
         Assert.Equal(95, scene.game.enemyHealthSlider.value, 0.001);
 
-        for (int click = 1; click < 20; click++)
-        {
-            scene.Click();
-        }
+        scene.game.enemyHealthSlider.value = 5;
+        scene.Wait(2.1f);
+        Live<TriggerCircle>()[1].OnMouseDown();
         Assert.Equal(0, scene.game.enemyHealthSlider.value);
         Assert.Equal("You Win!\nTap screen to try again.", scene.game.gameOverText.text);
         Assert.Empty(Live<TriggerPointBehaviour>());
