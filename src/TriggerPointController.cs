@@ -132,8 +132,8 @@ public class TriggerPointController
 
         // Tests local x against the start distance. Once past it, removal is reported on every
         // frame until the object is destroyed.
-        float posY = System.Math.Abs(arrow.transform.localPosition.x);
-        if (posY > arrowBoundry)
+        float posX = System.Math.Abs(arrow.transform.localPosition.x);
+        if (posX > arrowBoundry)
         {
             NotifyRemovalObservers();
         }
